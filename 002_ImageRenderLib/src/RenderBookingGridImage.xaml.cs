@@ -76,14 +76,14 @@ public partial class RenderBookingGridImage : Window
       }
 
       //Kill the threads as a cleanup.
-      if (encoder.Dispatcher.Thread.IsAlive == true)
+      // Encoder and bitmap were created on the calling thread; its dispatcher is shut down only
+      // when it is not the application's own, as it is when called from a button click.
+      if (encoder.Dispatcher.Thread.IsAlive == true && encoder.Dispatcher != Application.Current?.Dispatcher)
       {
-        // Encoder and bitmap were created on the calling thread, so this shuts down that thread's
-        // dispatcher, including the window's when called from a button click.
         encoder.Dispatcher.InvokeShutdown();
       }
 
-      if (rtb.Dispatcher.Thread.IsAlive == true)
+      if (rtb.Dispatcher.Thread.IsAlive == true && rtb.Dispatcher != Application.Current?.Dispatcher)
       {
         rtb.Dispatcher.InvokeShutdown();
       }
