@@ -42,13 +42,14 @@ public partial class _Default : System.Web.UI.Page
         if (!IsPostBack)
         {
             DisplayDialog();
+            // A failed render leaves BufferMain null and its error written; the page shows it.
+            if (BufferMain == null) return;
             Response.Clear();
             Response.ContentType = @"image/jpeg";
             Response.BufferOutput = true;
-            // If rendering threw, BufferMain is still null because the worker swallows every
-            // exception.
             Response.BinaryWrite(BufferMain);
             Response.Flush();
+            Response.End();
         }
     }
 
@@ -100,9 +101,9 @@ public partial class _Default : System.Web.UI.Page
                 encoder.Save(nstream);
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-           
+            Response.Write(ex.ToString());
         }
     }        
 }
